@@ -1,0 +1,15 @@
+public enum AlgorithmCommand
+{
+    MoveUp, 
+    MoveDown,
+    MoveLeft, 
+    MoveRight, 
+    Wait, 
+    Cycle, 
+    Dance, 
+    Win, 
+    Function,
+    GC, 
+    AIMove,
+    Glitch
+}

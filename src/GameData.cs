@@ -1,0 +1,7 @@
+public static class GameData
+{
+    public static int CurrentLevel;
+    public static int CurrentCategory;
+    public static bool IsLearn = false;
+    public static bool IsFirstPlayLevel;
+}

@@ -1,0 +1,8 @@
+public enum ItemType
+{
+	Any,
+	Algorithm,
+	Command,
+	Cycle,
+	Function
+}

@@ -1,0 +1,7 @@
+public enum MusicTheme
+{
+    Main,
+    Cold,
+    Bee,
+    Laboratory
+}

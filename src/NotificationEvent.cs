@@ -1,0 +1,9 @@
+public enum NotificationEvent
+{
+    OnStartLevel,
+    OnStartAlgorithm,
+    OnEndAlgorithm,
+    OnCancelAlgorithm,
+    OnEndLevel,
+    None
+}

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class NotificationManager : MonoBehaviour
+{
+    public GameObject Tooltip;
+    [SerializeField] private List<NotificationMessage> messages;
+    [SerializeField] private NotificationMessageUI objNotificationMessage;
+    [SerializeField] private RectTransform notificationsContainer;
+    private bool isFirstPlay;
+    public void Initialize(NotificationMessage[] notificationMessages)
+    {
+        isFirstPlay = GameData.IsFirstPlayLevel;
+        messages = notificationMessages.ToList();
+        AlgorithmManager.Instance.OnAlgorithmCanceled += OnCancelAlgorithm;
+        AlgorithmManager.Instance.OnAlgorithmCanceled += OnEndAlgorithm;
+        GameManager.Instance.OnCompleteLevel += OnEndLevel;
+
+        OnStartLevel();
+    }
+
+    private void OnDestroy()
+    {
+        AlgorithmManager.Instance.OnAlgorithmCanceled -= OnCancelAlgorithm;
+        AlgorithmManager.Instance.OnAlgorithmCanceled -= OnEndAlgorithm;
+        GameManager.Instance.OnCompleteLevel -= OnEndLevel;
+    }
+
+
+    private void OnStartLevel() => ShowMessageByEvent(NotificationEvent.OnStartLevel);
+
+    private void OnEndLevel() => ShowMessageByEvent(NotificationEvent.OnEndLevel);
+
+    private void OnCancelAlgorithm() => ShowMessageByEvent(NotificationEvent.OnCancelAlgorithm);
+
+    private void OnEndAlgorithm() => ShowMessageByEvent(NotificationEvent.OnEndAlgorithm);
+
+    public void ShowCustomMessage(NotificationMessage notificationMessage)
+    {
+        Instantiate(objNotificationMessage, notificationsContainer)
+            .Show(notificationMessage, () => { });
+    }
+
+    private void ShowMessageByEvent(NotificationEvent notificationEvent)
+    {
+        List<NotificationMessage> shortMessage = new List<NotificationMessage>();
+
+        foreach (var message in messages)
+        {
+            if (message.SpawnEvent == notificationEvent)
+            {
+                if (message.OnlyOnFirstPlay == false || message.OnlyOnFirstPlay == isFirstPlay)
+                {
+                    shortMessage.Add(message);
+                }
+            }
+        }
+
+        if (shortMessage.Count > 0)
+        {
+            if (shortMessage[0].Type == NotificationType.Short)
+            {
+                Instantiate(objNotificationMessage, notificationsContainer)
+                    .Show(shortMessage[0], () => ShowMessageByEvent(notificationEvent));
+                messages.Remove(shortMessage[0]);
+            }
+
+            else if (shortMessage[0].Type == NotificationType.Dialogue)
+            {
+                CreateAndShowDialogue(shortMessage
+                    .Where(message => message.Type == NotificationType.Dialogue)
+                    .ToList());
+            }
+            
+        }
+    }
+
+    private void CreateAndShowDialogue(List<NotificationMessage> messages)
+    {
+        DialogueData dialogueData = new DialogueData();
+
+        foreach (var message in messages)
+        {
+            dialogueData.lines.Add(new DialogueLine
+            {
+                text = message.Message,
+                speakerImage = message.Icon
+            });
+        }
+
+        DialogueManager.Instance.StartDialogue(dialogueData, null);
+    }
+}

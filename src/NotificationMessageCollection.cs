@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "NotificationMessageCollection", menuName = "NotificationMessageCollection")]
+public class NotificationMessageCollection : ScriptableObject
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "NotificationSpeaker", menuName = "NotificationSpeaker")]
+
+public class NotificationSpeaker : ScriptableObject
+{
+    public Sprite Icon;
+}

@@ -1,0 +1,6 @@
+public enum NotificationType
+{
+	SmallMessage,
+	BigMessage,
+	Dialogue
+}

@@ -1,0 +1,16 @@
+public enum TileObjectType
+{
+	Player,
+	Obstacle,
+	Finish,
+	None,
+	MovingEnemy,
+	Traces,
+	TemporaryTile,
+	FreezeTrap,
+	Grom,
+	ForceField,
+	SecretOpen,
+	Tile,
+    Collectable
+}
