@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class DynamicGridContainer : DropZone
 {
     [Header("Grid Settings")] [SerializeField]
-    private MasonryLayoutGroup layoutGroup;
+    private HorizontalMasonryLayoutGroup layoutGroup;
 
     [SerializeField] private bool enableReordering = true;
 
@@ -100,6 +100,17 @@ public class DynamicGridContainer : DropZone
     /// </summary>
     public void RefreshHovers()
     {
+        foreach (var activeHover in activeHovers)
+            Destroy(activeHover);
+        activeHovers.Clear();
+
+        int filledCount = 0;
+        foreach (Transform child in transform)
+            if (child.GetComponent<DraggableItem>() || child.GetComponent<VisualizeAlgorithmBlock>())
+                filledCount++;
+
+        for (int i = filledCount; i < hoversCount; i++)
+            activeHovers.Add(Instantiate(hover, transform));
     }
     
     /// <summary>

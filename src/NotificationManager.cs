@@ -14,7 +14,7 @@ public class NotificationManager : MonoBehaviour
         isFirstPlay = GameData.IsFirstPlayLevel;
         messages = notificationMessages.ToList();
         AlgorithmManager.Instance.OnAlgorithmCanceled += OnCancelAlgorithm;
-        AlgorithmManager.Instance.OnAlgorithmCanceled += OnEndAlgorithm;
+        AlgorithmManager.Instance.OnAlgorithmEnded += OnEndAlgorithm;
         GameManager.Instance.OnCompleteLevel += OnEndLevel;
 
         OnStartLevel();
@@ -23,7 +23,7 @@ public class NotificationManager : MonoBehaviour
     private void OnDestroy()
     {
         AlgorithmManager.Instance.OnAlgorithmCanceled -= OnCancelAlgorithm;
-        AlgorithmManager.Instance.OnAlgorithmCanceled -= OnEndAlgorithm;
+        AlgorithmManager.Instance.OnAlgorithmEnded -= OnEndAlgorithm;
         GameManager.Instance.OnCompleteLevel -= OnEndLevel;
     }
 
@@ -59,7 +59,7 @@ public class NotificationManager : MonoBehaviour
 
         if (shortMessage.Count > 0)
         {
-            if (shortMessage[0].Type == NotificationType.Short)
+            if (shortMessage[0].Type == NotificationType.SmallMessage)
             {
                 Instantiate(objNotificationMessage, notificationsContainer)
                     .Show(shortMessage[0], () => ShowMessageByEvent(notificationEvent));

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TileObjectWithType
+{
+    public TileObjectType Type;
+    public GameObject Prefab;
+}
