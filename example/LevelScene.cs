@@ -130,7 +130,8 @@ public static class LevelScene
             block.Type = command == AlgorithmCommand.Cycle ? ItemType.Cycle : command == AlgorithmCommand.Function ? ItemType.Function : ItemType.Command;
             block.cloneOnDrag = command != AlgorithmCommand.Function;
             block.EnableAddByClick = true;
-            block.Set("usingColor", Color.yellow).Set("usedColor", Color.grey).Set("childOriginalColor", Color.white);
+            block.Set("usingColor", Color.yellow).Set("usedColor", Color.grey)
+                .Set("childUsingColor", Color.yellow).Set("childUsedColor", Color.grey).Set("childOriginalColor", Color.white);
             image.gameObject.AddComponent<UIOutlineAnimator>();
             image.gameObject.AddComponent<UIButtonAnimator>();
             image.gameObject.AddComponent<UITooltip>()
