@@ -139,7 +139,10 @@ public static class LevelScene
                 .Set("sharedTooltip", tooltip.rectTransform)
                 .Set("sharedTooltipText", tooltipText);
             if (command == AlgorithmCommand.Function)
+            {
                 image.gameObject.AddComponent<DropZone>().Set("acceptedTypes", new List<ItemType> { ItemType.Command }).Set("maxItems", 10);
+                image.gameObject.AddComponent<HorizontalMasonryLayoutGroup>().Set("rows", 1).padding.top = 60;
+            }
             else if (command != AlgorithmCommand.Cycle)
                 image.gameObject.AddComponent<DropZone>().Set("acceptedTypes", new List<ItemType> { ItemType.Cycle });
             blocks.Add(block);

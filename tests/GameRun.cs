@@ -32,9 +32,10 @@ public static class GameRun
         Launcher.Start();
     }
 
-    public static void Level(int id, int progress = 9)
+    public static void Level(int id, int progress = 9, Action<LevelInfo> change = null)
     {
         WithProgress(progress);
+        change?.Invoke(LevelScene.Levels.Levels[id]);
         Do($"click Level {id + 1}", "wait 1");
         Assert.Equal(id, GameManager.Instance.CurrentLevel.ID);
     }
