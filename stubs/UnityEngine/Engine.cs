@@ -312,7 +312,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool reference = f.IsDefined(typeof(SerializeReference), true);
-                    if (!f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || reference || f.IsDefined(typeof(SerializeField), true))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || reference || f.IsDefined(typeof(SerializeField), true))
                         && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (reference || CanSerialize(f.FieldType, true)))
                     {
                         list.Add(f);
