@@ -14,6 +14,8 @@ public static class GameRun
 
     public static void FirstLaunch()
     {
+        if (PrefsFile != null)
+            File.Delete(PrefsFile);
         PrefsFile = Path.Combine(Path.GetTempPath(), $"prefs-{Guid.NewGuid()}.json");
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
         GameData.CurrentLevel = 0;
