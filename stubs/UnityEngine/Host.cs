@@ -8,6 +8,7 @@ using System.Text;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityEngine.Video;
 
 namespace UnityEngine
 {
@@ -257,6 +258,22 @@ namespace UnityEngine
                 {
                     sb.Append($" color=({F(c.r, "F2")},{F(c.g, "F2")},{F(c.b, "F2")},{F(c.a, "F2")})");
                 }
+                foreach (AudioSource source in go.GetComponents<AudioSource>())
+                {
+                    sb.Append($" clip={source.clip?.name} volume={F(source.volume, "F2")}").Append(source.isPlaying ? " playing" : "");
+                }
+                if (go.GetComponent<VideoPlayer>() is VideoPlayer video)
+                {
+                    sb.Append($" video={video.clip?.name}").Append(video.isPlaying ? " playing" : "");
+                }
+                if (go.GetComponent<ParticleSystem>() is ParticleSystem ps)
+                {
+                    sb.Append($" rate={ps.emission.rateOverTime.ToString(Inv)} speed={ps.main.simulationSpeed.ToString(Inv)}");
+                }
+                string angle = F((go.transform.localEulerAngles.z % 360f + 540f) % 360f - 180f, "F1");
+                sb.Append(angle != "0.0" ? $" angle={angle}" : "");
+                string scale = F(go.transform.localScale.x, "F2");
+                sb.Append(scale != "1.00" ? $" scale={scale}" : "");
                 Vector3 p = go.transform.position;
                 sb.Append($" pos=({F(p.x, "F1")},{F(p.y, "F1")})\n");
             }
