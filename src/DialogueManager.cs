@@ -117,10 +117,10 @@ public class DialogueManager : MonoBehaviour
 
     private void EndDialogue()
     {
-        onEndDialogue?.Invoke();
-
         dialoguePanel.SetActive(false);
         currentDialogue = null;
         currentLineIndex = 0;
+
+        onEndDialogue?.Invoke();
     }
 }

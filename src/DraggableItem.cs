@@ -48,7 +48,8 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     {
         rectTransform = GetComponent<RectTransform>();
         canvas = GetComponentInParent<Canvas>();
-        canvasGroup = GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>();
+        if (!TryGetComponent(out canvasGroup))
+            canvasGroup = gameObject.AddComponent<CanvasGroup>();
         uiOutline = GetComponent<UIOutlineAnimator>();
 
         if (itemImage == null)
@@ -145,7 +146,7 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             itemImage.color = usingColor;
             foreach (Transform child in this.transform)
             {
-                child.GetComponent<Image>().color = childUsingColor;
+                child.GetComponent<Graphic>().color = childUsingColor;
             }
         }
         else if (state == 1)
@@ -153,7 +154,7 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             itemImage.color = usedColor;
             foreach (Transform child in this.transform)
             {
-                child.GetComponent<Image>().color = childUsedColor;
+                child.GetComponent<Graphic>().color = childUsedColor;
             }
         }
         else if (state == 2)
@@ -284,6 +285,8 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     {
         RemoveFromAlgorithm();
         ResetVisual();
+        if (currentOnZone != null)
+            currentOnZone.RemoveItem(this);
         currentOnZone = null;
         swapCandidate = null;
         DragDropManager.Instance.EndDrag();

@@ -75,7 +75,7 @@ public class DropZone : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         return containedItems;
     }
 
-    public void RemoveItem(DraggableItem item)
+    public virtual void RemoveItem(DraggableItem item)
     {
         OnItemExitFromThis?.Invoke(item);
         containedItems.Remove(item);

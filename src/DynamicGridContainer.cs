@@ -19,6 +19,8 @@ public class DynamicGridContainer : DropZone
    
     private void Start()
     {
+        base.Start();
+
         if (enableHovers)
         {
             RefreshHovers();
@@ -55,6 +57,17 @@ public class DynamicGridContainer : DropZone
         UpdateLayout(); // Обновляем расположение элементов
     }
 
+    public override void RemoveItem(DraggableItem item)
+    {
+        base.RemoveItem(item);
+        gridItems.Remove(item);
+
+        if (enableHovers)
+        {
+            RefreshHovers();
+        }
+    }
+
     /// <summary>
     /// Перемещение элемента в локальной системе координат (например, между слотами)
     /// </summary>
@@ -62,7 +75,7 @@ public class DynamicGridContainer : DropZone
     {
         if (!gridItems.Contains(item))
         {
-            gridItems.Add(item);
+            gridItems.Insert(Mathf.Min(index, gridItems.Count), item);
         }
 
         item.transform.SetParent(transform);

@@ -34,7 +34,9 @@ public class EndLevelUI : MonoBehaviour
                     GameData.CurrentLevel - GameData.CurrentCategory * 3].Status = 2;
             imgStar.color = posColor;
         }
-        else
+        else if (GameSession.Instance.PlayerData
+                     .Categories[GameData.CurrentCategory].Levels[
+                         GameData.CurrentLevel - GameData.CurrentCategory * 3].Status < 2)
         {
             GameSession.Instance.PlayerData
                 .Categories[GameData.CurrentCategory].Levels[

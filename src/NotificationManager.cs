@@ -71,6 +71,7 @@ public class NotificationManager : MonoBehaviour
                 CreateAndShowDialogue(shortMessage
                     .Where(message => message.Type == NotificationType.Dialogue)
                     .ToList());
+                messages.RemoveAll(message => message.Type == NotificationType.Dialogue && shortMessage.Contains(message));
             }
             
         }

@@ -14,6 +14,12 @@ public class Player : TileObject
         AlgorithmManager.Instance.OnAlgorithmCanceled += ReturnToStart;
     }
 
+    private void OnDestroy()
+    {
+        AlgorithmManager.Instance.OnAlgorithmBlockPlayed -= OnBlockPlayed;
+        AlgorithmManager.Instance.OnAlgorithmCanceled -= ReturnToStart;
+    }
+
     private void OnBlockPlayed(AlgorithmBlock block)
     {
         switch (block.Command)

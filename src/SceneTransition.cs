@@ -18,6 +18,7 @@ public class SceneTransition : MonoBehaviour
     {
         AudioManager.Instance.PlaySceneTransition();
         cover.gameObject.SetActive(true);
+        cover.DOKill();
         cover.DOFade(1, duration).OnComplete(() => onClosed());
     }
 }

@@ -104,6 +104,7 @@ public class SideToSideWobble : MonoBehaviour
         tiltTween.SetAutoKill(false);
         tiltTween.OnComplete(() => 
         {
+            tiltTween.Kill();
             tiltTween = null;
         });
     }

@@ -86,7 +86,7 @@ public class SpriteTooltip : MonoBehaviour
             hoverTime += Time.unscaledDeltaTime;
             if (hoverTime >= showDelay)
             {
-                if (mode == TooltipMode.Object || tooltipGroup.alpha == 0f)
+                if (mode == TooltipMode.Object ? !tooltipObject.gameObject.activeSelf : tooltipGroup.alpha == 0f)
                 {
                     ShowTooltip();
                 }

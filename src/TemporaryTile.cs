@@ -13,6 +13,12 @@ public class TemporaryTile : TileObject
         AlgorithmManager.Instance.OnAlgorithmCanceled += ResetState;
     }
 
+    private void OnDestroy()
+    {
+        AlgorithmManager.Instance.OnAlgorithmBlockPostPlayed -= OnBlockPlayed;
+        AlgorithmManager.Instance.OnAlgorithmCanceled -= ResetState;
+    }
+
     private void OnBlockPlayed(AlgorithmBlock block)
     {
         playedBlocks++;

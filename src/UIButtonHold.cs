@@ -103,7 +103,7 @@ public class UIButtonHold : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (!button.interactable) return;
+        if (!button.interactable && !isPressed) return;
 
         isPressed = false;
         AnimateToState(isHighlighted ? highlightedScale : normalScale);
@@ -147,7 +147,7 @@ public class UIButtonHold : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             if (!isPressed)
                 yield break;
 
-            timer += Time.deltaTime;
+            timer += Time.unscaledDeltaTime;
 
             if (progressFill != null)
                 progressFill.fillAmount = Mathf.Clamp01(timer / holdTime);

@@ -33,6 +33,8 @@ public class UIOutlineAnimator : MonoBehaviour
 
     private void OnEnable()
     {
+        if (outline == null)
+            InitializeOutline();
         if (outline != null)
             SetVisible(startVisible, instant: true);
     }

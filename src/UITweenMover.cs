@@ -180,7 +180,8 @@ public class UITweenMover : MonoBehaviour
     {
         Vector3 savedTarget = targetPosition;
         targetPosition = originalPosition;
-        Play(onComplete: () => targetPosition = savedTarget);
+        Play();
+        targetPosition = savedTarget;
     }
 
     /// <summary>

@@ -87,7 +87,7 @@ public class VisualizeAlgorithm : MonoBehaviour
 
     private void ScrollToBlock(int index)
     {
-        if (index <= 0 || visualizeAlgorithmBlocks.Count <= index)
+        if (index < 0 || visualizeAlgorithmBlocks.Count <= index)
             return;
 
         RectTransform targetPos = visualizeAlgorithmBlocks[index].GetComponent<RectTransform>();

@@ -97,6 +97,11 @@ public class JobTests
         Do("hold Delete all 1.2", "wait 1");
         Assert.Empty(Algorithm());
         Assert.Null(Find("Step"));
+
+        for (int i = 0; i < 10; i++)
+            Do(Enumerable.Repeat("click Block MoveRight", 10).Append("hold Delete all 1.2").Append("wait 0.5").ToArray());
+        Do("click Block MoveUp");
+        Assert.Equal(new[] { AlgorithmCommand.MoveUp }, Algorithm());
     }
 
     [Fact]
@@ -159,6 +164,14 @@ public class JobTests
 
         Do("click Next line");
         Assert.Null(Find("Dialogue"));
+
+        var next = new DialogueData();
+        next.lines.Add(new DialogueLine { text = "Дальше" });
+        var first = new DialogueData();
+        first.lines.Add(new DialogueLine { text = "Сначала" });
+        DialogueManager.Instance.StartDialogue(first, () => DialogueManager.Instance.StartDialogue(next));
+        Do("wait 1", "click Next line", "wait 1");
+        Assert.Equal("Дальше", Text("Dialogue/Line"));
     }
 
     [Fact]

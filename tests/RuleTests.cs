@@ -70,6 +70,10 @@ public class RuleTests
         Assert.Null(Find("Blocks"));
         Assert.Equal("level-done", Sprite("Level 2"));
         Assert.Equal("0", Text("Stars"));
+
+        WithProgress(2, 2);
+        Do("click Level 2", "wait 1", "click Block MoveRight", "click Block MoveRight", "click Block MoveUp", "click Block MoveUp", "click Block MoveUp", "click Block Win", "click Play", "wait 9");
+        Assert.Equal(2, SavedStatus(1));
     }
 
     [Fact]
@@ -213,7 +217,8 @@ public class RuleTests
         {
             new NotificationMessage { Message = "Первое", SpawnEvent = NotificationEvent.OnStartLevel },
             new NotificationMessage { Message = "Второе", SpawnEvent = NotificationEvent.OnStartLevel },
-            new NotificationMessage { Message = "Разговор", SpawnEvent = NotificationEvent.OnStartLevel, Type = NotificationType.Dialogue }
+            new NotificationMessage { Message = "Разговор", SpawnEvent = NotificationEvent.OnStartLevel, Type = NotificationType.Dialogue },
+            new NotificationMessage { Message = "Отмена", SpawnEvent = NotificationEvent.OnCancelAlgorithm, Type = NotificationType.Dialogue }
         });
 
         Assert.Contains("Первое", Host.Show());
@@ -223,6 +228,11 @@ public class RuleTests
         Assert.Null(Find("Dialogue"));
         Do("wait 7");
         Assert.NotNull(Find("Dialogue"));
+
+        Do("click Next line", "click Next line", "click Block MoveUp", "click Play", "click Play", "wait 1");
+        Assert.Equal("Отмена", Text("Dialogue/Line"));
+        Do("click Next line", "click Next line", "click Play", "click Play", "wait 1");
+        Assert.Null(Find("Dialogue"));
     }
 
     [Fact]
