@@ -56,7 +56,7 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
             foreach (RectTransform child in rectChildren)
             {
                 // Находим ряд с наименьшей текущей шириной
-                int widestRowIndex = GetWidestRowIndex(rowWidths);
+                int narrowestRowIndex = GetNarrowestRowIndex(rowWidths);
 
                 // Получаем ширину текущего элемента (из его preferred width)
                 float childWidth = LayoutUtility.GetPreferredWidth(child);
@@ -66,7 +66,7 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
                 }
 
                 // Вычисляем общую ширину контейнера
-                rowWidths[widestRowIndex] += childWidth + spacing;
+                rowWidths[narrowestRowIndex] += childWidth + spacing;
             }
 
             // Определяем общую ширину всех рядов
@@ -84,7 +84,7 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
             // Теперь размещаем элементы с учетом расчетов
             for (int i = 0; i < rectChildren.Count; i++)
             {
-                int widestRowIndex = GetWidestRowIndex(rowWidths);
+                int narrowestRowIndex = GetNarrowestRowIndex(rowWidths);
                 RectTransform child = rectChildren[i];
 
                 float childWidth = LayoutUtility.GetPreferredWidth(child);
@@ -93,26 +93,26 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
                     childWidth = tileHeight;
                 }
 
-                float childX = padding.left + rowWidths[widestRowIndex] + groupOffset.x;
-                float childY = padding.top + widestRowIndex * (tileHeight + spacing) + groupOffset.y;
+                float childX = padding.left + rowWidths[narrowestRowIndex] + groupOffset.x;
+                float childY = padding.top + narrowestRowIndex * (tileHeight + spacing) + groupOffset.y;
 
                 SetChildAlongAxis(child, 0, childX, childWidth);
                 SetChildAlongAxis(child, 1, childY, tileHeight);
 
-                rowWidths[widestRowIndex] += childWidth + spacing;
+                rowWidths[narrowestRowIndex] += childWidth + spacing;
             }
 
             // Устанавливаем итоговые размеры оболочки
-            float maxWidth2 = GetMaxWidth(rowWidths);
-            SetLayoutInputForAxis(maxWidth2 + padding.left + padding.right,
-                maxWidth2 + padding.left + padding.right,
+            float contentWidth = GetMaxWidth(rowWidths);
+            SetLayoutInputForAxis(contentWidth + padding.left + padding.right,
+                contentWidth + padding.left + padding.right,
                 -1, 0);
         }
         else
         {
             float x = padding.left;
             float y = padding.top;
-            float rowWidth = 0f;
+            float columnWidth = 0f;
             float totalWidth = 0f, totalHeight = 0f;
             float columnHeight = 0f;
 
@@ -127,25 +127,25 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
 
                 if (columnHeight + childHeight > containerHeight)
                 {
-                    totalHeight += rowWidth + spacing;
-                    totalWidth = Mathf.Max(totalWidth, columnHeight);
+                    totalWidth += columnWidth + spacing;
+                    totalHeight = Mathf.Max(totalHeight, columnHeight);
                     columnHeight = 0f;
-                    rowWidth = 0f;
+                    columnWidth = 0f;
                 }
 
                 columnHeight += childHeight + spacing;
-                rowWidth = Mathf.Max(rowWidth, childWidth);
+                columnWidth = Mathf.Max(columnWidth, childWidth);
             }
 
-            totalHeight += rowWidth + padding.left + padding.right;
-            totalWidth = Mathf.Max(totalWidth, columnHeight) + padding.top + padding.bottom;
+            totalWidth += columnWidth + padding.left + padding.right;
+            totalHeight = Mathf.Max(totalHeight, columnHeight) + padding.top + padding.bottom;
 
             // Вычисляем смещение выравнивания
-            Vector2 offset = GetAlignmentOffset(totalHeight, totalWidth);
+            Vector2 offset = GetAlignmentOffset(totalWidth, totalHeight);
             x = padding.left + offset.x;
             y = padding.top + offset.y;
 
-            rowWidth = 0f;
+            columnWidth = 0f;
             for (int i = 0; i < rectChildren.Count; i++)
             {
                 RectTransform child = rectChildren[i];
@@ -159,8 +159,8 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
                 if (y + childHeight > containerHeight + padding.top + offset.y)
                 {
                     y = padding.top + offset.y; // Возвращаемся в верхнюю позицию
-                    x += rowWidth + spacing;    // Сдвигаем позицию по X для новой колонки
-                    rowWidth = 0f;              // Сбрасываем текущую ширину колонки
+                    x += columnWidth + spacing; // Сдвигаем позицию по X для новой колонки
+                    columnWidth = 0f;           // Сбрасываем текущую ширину колонки
                 }
 
                 // Выравнивание элементов
@@ -168,17 +168,17 @@ public class HorizontalMasonryLayoutGroup : LayoutGroup
                 SetChildAlongAxis(child, 1, y, childHeight);
 
                 y += childHeight + spacing;
-                rowWidth = Mathf.Max(rowWidth, childWidth);
+                columnWidth = Mathf.Max(columnWidth, childWidth);
             }
 
 
-            float layoutWidth = x + rowWidth + padding.right - offset.x;
+            float layoutWidth = x + columnWidth + padding.right - offset.x;
             SetLayoutInputForAxis(layoutWidth, layoutWidth, -1, 0);
         }
     }
 
     // Находим ряд с минимальной текущей шириной
-    private int GetWidestRowIndex(float[] rowWidths)
+    private int GetNarrowestRowIndex(float[] rowWidths)
     {
         int index = 0;
         for (int i = 1; i < rowWidths.Length; i++)

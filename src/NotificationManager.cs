@@ -44,7 +44,7 @@ public class NotificationManager : MonoBehaviour
 
     private void ShowMessageByEvent(NotificationEvent notificationEvent)
     {
-        List<NotificationMessage> shortMessage = new List<NotificationMessage>();
+        List<NotificationMessage> eventMessages = new List<NotificationMessage>();
 
         foreach (var message in messages)
         {
@@ -52,26 +52,26 @@ public class NotificationManager : MonoBehaviour
             {
                 if (message.OnlyOnFirstPlay == false || message.OnlyOnFirstPlay == isFirstPlay)
                 {
-                    shortMessage.Add(message);
+                    eventMessages.Add(message);
                 }
             }
         }
 
-        if (shortMessage.Count > 0)
+        if (eventMessages.Count > 0)
         {
-            if (shortMessage[0].Type == NotificationType.SmallMessage)
+            if (eventMessages[0].Type == NotificationType.SmallMessage)
             {
                 Instantiate(objNotificationMessage, notificationsContainer)
-                    .Show(shortMessage[0], () => ShowMessageByEvent(notificationEvent));
-                messages.Remove(shortMessage[0]);
+                    .Show(eventMessages[0], () => ShowMessageByEvent(notificationEvent));
+                messages.Remove(eventMessages[0]);
             }
 
-            else if (shortMessage[0].Type == NotificationType.Dialogue)
+            else if (eventMessages[0].Type == NotificationType.Dialogue)
             {
-                CreateAndShowDialogue(shortMessage
+                CreateAndShowDialogue(eventMessages
                     .Where(message => message.Type == NotificationType.Dialogue)
                     .ToList());
-                messages.RemoveAll(message => message.Type == NotificationType.Dialogue && shortMessage.Contains(message));
+                messages.RemoveAll(message => message.Type == NotificationType.Dialogue && eventMessages.Contains(message));
             }
             
         }

@@ -27,9 +27,9 @@ public class VisualizeAlgorithm : MonoBehaviour
     {
         while (visualizeAlgorithmBlocks.Count > algorithmBlocks.Count)
         {
-            int startIndex = visualizeAlgorithmBlocks.Count - 1;
-            visualizeAlgorithmBlocks[startIndex].Delete();
-            visualizeAlgorithmBlocks.RemoveAt(startIndex);
+            int lastIndex = visualizeAlgorithmBlocks.Count - 1;
+            visualizeAlgorithmBlocks[lastIndex].Delete();
+            visualizeAlgorithmBlocks.RemoveAt(lastIndex);
         }
 
         while (visualizeAlgorithmBlocks.Count < algorithmBlocks.Count)
