@@ -32,7 +32,7 @@ public class AvailableBlocksUI : MonoBehaviour
         for (int i = 0; i < plugsNeeded; i++)
         {
             GameObject temp_plug = Instantiate(plug, plug.transform.parent);
-            temp_plug.gameObject.SetActive(true);
+            temp_plug.SetActive(true);
             temp_plug.transform.SetSiblingIndex(0);
         }
     }

@@ -293,7 +293,6 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         AudioManager.Instance.PlayError();
         GetComponent<UIButtonAnimator>().enabled = false;
         DOTween.Kill(transform);
-        var rectTransform = GetComponent<LayoutElement>();
         transform.SetParent(canvas.transform);
         if (updateAlgorithm)
         {
@@ -326,7 +325,7 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             }
             swapCandidate.SetSwapHighlight(false);
             LayoutRebuilder.ForceRebuildLayoutImmediate(originalParent.GetComponent<RectTransform>());
-        };
+        }
     }
 
     public void SetSwapHighlight(bool highlight)

@@ -52,9 +52,7 @@ public class DropZone : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         // Проверяем, принимает ли зона данный тип предмета
         bool typeAccepted = acceptedTypes.Contains(ItemType.Any) || acceptedTypes.Contains(item.Type);
 
-        bool customCheck = true;
-
-        return typeAccepted && customCheck;
+        return typeAccepted;
     }
 
     public void AcceptItem(DraggableItem item)
@@ -64,7 +62,6 @@ public class DropZone : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
         // Если принятие успешно, добавляем предмет в зону
         item.SetParent(transform);
-        var rect = item.GetComponent<RectTransform>();
         containedItems.Add(item);
 
         OnItemAccepted(item);

@@ -118,7 +118,7 @@ public class SpriteTooltip : MonoBehaviour
 
         RectTransform targetTooltip = mode == TooltipMode.Object ? tooltipObject : tooltip;
 
-        Vector2 tooltipSize = targetTooltip.sizeDelta * (Vector2)targetTooltip.lossyScale;
+        Vector2 tooltipSize = targetTooltip.sizeDelta * targetTooltip.lossyScale;
 
         Vector2 screenSize = new Vector2(Screen.width, Screen.height);
         Vector2 adjustedPos = mousePos + offset;

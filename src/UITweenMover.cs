@@ -102,11 +102,9 @@ public class UITweenMover : MonoBehaviour
 
             KillTweenSafe();
 
-            Vector3 target = targetPosition;
-
             currentTween = useLocalPosition
-                ? rectTransform.DOLocalMove(target, duration)
-                : rectTransform.DOMove(target, duration);
+                ? rectTransform.DOLocalMove(targetPosition, duration)
+                : rectTransform.DOMove(targetPosition, duration);
 
             currentTween.SetId(tweenID);
 

@@ -36,7 +36,7 @@ public class VisualizeAlgorithm : MonoBehaviour
         {
             var newObj = Instantiate(visualizeAlgorithmBlock, visualizeContainer);
             visualizeAlgorithmBlocks.Add(newObj);
-            newObj.GetComponent<VisualizeAlgorithmBlock>().Initialize(visualizeAlgorithmBlocks.Count, algorithmBlocks[visualizeAlgorithmBlocks.Count - 1]);
+            newObj.Initialize(visualizeAlgorithmBlocks.Count, algorithmBlocks[visualizeAlgorithmBlocks.Count - 1]);
         }
 
         for (int idx = 0; idx < algorithmBlocks.Count; idx++)

@@ -28,19 +28,18 @@ public class VisualizeAlgorithmBlock : MonoBehaviour
         this.id = id;
         ThisAlgorithmBlockUI = algorithmBlockUI;
         UpdateCountRepeats();
-        AlgorithmBlockUI objBlock = algorithmBlockUI;
-        objBlock.SetParent(transform);
-        RectTransform rect = objBlock.GetComponent<RectTransform>();
+        algorithmBlockUI.SetParent(transform);
+        RectTransform rect = algorithmBlockUI.GetComponent<RectTransform>();
         rect.anchorMin = blockPos.anchorMin;
         rect.anchorMax = blockPos.anchorMax;
         rect.anchoredPosition = blockPos.anchoredPosition;
         rect.sizeDelta = blockPos.sizeDelta;
         rect.pivot = blockPos.pivot;
-        objBlock.GetComponent<AlgorithmBlockUI>().ResetVisual();
-        createdBlock = objBlock;
+        algorithmBlockUI.ResetVisual();
+        createdBlock = algorithmBlockUI;
         
-        objBlock.transform.localScale = Vector2.zero;
-        objBlock.transform.DOScale(1, 0.3f);
+        algorithmBlockUI.transform.localScale = Vector2.zero;
+        algorithmBlockUI.transform.DOScale(1, 0.3f);
         
         
         
@@ -64,8 +63,6 @@ public class VisualizeAlgorithmBlock : MonoBehaviour
     
     public void UpdateData(int id, AlgorithmBlockUI algorithmBlockUI)
     {
-        if (ThisAlgorithmBlockUI != null) ThisAlgorithmBlockUI = null;
-        
         this.id = id;
         ThisAlgorithmBlockUI =  algorithmBlockUI;
         txtId.text = id.ToString();
@@ -77,16 +74,15 @@ public class VisualizeAlgorithmBlock : MonoBehaviour
             txtId.text = $"x{ThisAlgorithmBlockUI.AlgorithmBlock.CountRepeats}";
         }
         
-        AlgorithmBlockUI objBlock = algorithmBlockUI;
-        objBlock.SetParent(transform);
-        RectTransform rect = objBlock.GetComponent<RectTransform>();
+        algorithmBlockUI.SetParent(transform);
+        RectTransform rect = algorithmBlockUI.GetComponent<RectTransform>();
         rect.anchorMin = blockPos.anchorMin;
         rect.anchorMax = blockPos.anchorMax;
         rect.anchoredPosition = blockPos.anchoredPosition;
         rect.sizeDelta = blockPos.sizeDelta;
         rect.pivot = blockPos.pivot;
-        objBlock.GetComponent<AlgorithmBlockUI>().ResetVisual();
-        createdBlock = objBlock;
+        algorithmBlockUI.ResetVisual();
+        createdBlock = algorithmBlockUI;
     }
 
     public void Play()
