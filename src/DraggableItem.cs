@@ -141,7 +141,7 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     {
         if (!itemImage) return;
 
-        if (state == 0)
+        if (state == AlgorithmBlockVisualStates.Play)
         {
             itemImage.color = usingColor;
             foreach (Transform child in this.transform)
@@ -149,7 +149,7 @@ public class DraggableItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                 child.GetComponent<Graphic>().color = childUsingColor;
             }
         }
-        else if (state == 1)
+        else if (state == AlgorithmBlockVisualStates.Used)
         {
             itemImage.color = usedColor;
             foreach (Transform child in this.transform)
